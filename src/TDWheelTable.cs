@@ -1,0 +1,5 @@
+using Ixberex;
+
+namespace SydaTia.Game
+{
+}

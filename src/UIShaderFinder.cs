@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// shader选择器
+/// </summary>
+public class UIShaderFinder : MonoBehaviour 
+{
+	
+}
