@@ -71,7 +71,7 @@ namespace SydaTia.Game
 
         void UpdateUI(int key, params object[] args)
         {
-            SkinLvlData data = GameData.data.skinData.GetSkinLvlData(m_Index);
+            SkinLvlData data = PlayerInfoMgr.data.skinData.GetSkinLvlData(m_Index);
             // A skin with no saved level data shows as level 0.
             int lvl = data == null ? 0 : data.lvl;
             txtLvl.text = string.Format("Lvl.{0}", lvl);
@@ -93,24 +93,24 @@ namespace SydaTia.Game
 
         void OnClickUse()
         {
-            SkinLvlData data = GameData.data.skinData.GetSkinLvlData(m_Index);
+            SkinLvlData data = PlayerInfoMgr.data.skinData.GetSkinLvlData(m_Index);
             // Skins without saved data or still locked cannot be selected.
             if (data != null && data.unlock)
             {
-                GameData.data.skinData.SetUsingSkin(m_Index);
+                PlayerInfoMgr.data.skinData.SetUsingSkin(m_Index);
             }
         }
 
         void OnClickUnlock()
         {
-            SkinLvlData data = GameData.data.skinData.GetSkinLvlData(m_Index);
+            SkinLvlData data = PlayerInfoMgr.data.skinData.GetSkinLvlData(m_Index);
             if (data != null)
             {
                 if (data.unlock)
                 {
                     // Already unlocked: refresh buttons and select the skin without showing an ad.
                     CheckButtonState();
-                    GameData.data.skinData.SetUsingSkin(m_Index);
+                    PlayerInfoMgr.data.skinData.SetUsingSkin(m_Index);
                 }
                 else
                 {
@@ -127,26 +127,26 @@ namespace SydaTia.Game
             {
                 // Unlock comes before SetUsingSkin so the skin is unlocked by the time it becomes
                 // the one in use.
-                GameData.data.skinData.UnlockSkin(m_Index);
-                GameData.data.skinData.SetUsingSkin(m_Index);
+                PlayerInfoMgr.data.skinData.UnlockSkin(m_Index);
+                PlayerInfoMgr.data.skinData.SetUsingSkin(m_Index);
             }
         }
         void OnAdFinishedEvent_AddLvl(bool isShowSuccess, bool isRewardSuccess, string rewardID)
         {
             if (isShowSuccess && isRewardSuccess)
             {
-                GameData.data.skinData.AddSkinLvl(m_Index);
+                PlayerInfoMgr.data.skinData.AddSkinLvl(m_Index);
             }
         }
 
         void CheckButtonState()
         {
-            SkinLvlData data = GameData.data.skinData.GetSkinLvlData(m_Index);
+            SkinLvlData data = PlayerInfoMgr.data.skinData.GetSkinLvlData(m_Index);
             if (data != null)
             {
                 btnUse.gameObject.SetActive(data.unlock);
-                txtBtnUse.text = GameData.data.skinData.usingId == m_Index ? "InUse" : "Use";
-                btnUse.interactable = GameData.data.skinData.usingId != m_Index;
+                txtBtnUse.text = PlayerInfoMgr.data.skinData.usingId == m_Index ? "InUse" : "Use";
+                btnUse.interactable = PlayerInfoMgr.data.skinData.usingId != m_Index;
 
                 btnUnlock.gameObject.SetActive(!data.unlock);
 

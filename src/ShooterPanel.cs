@@ -58,12 +58,12 @@ namespace SydaTia.Game
                     // open.
                     if (isShowSuccess && isRewardSuccess)
                     {
-                        GameData.data.AddTapShooterTimes();
+                        PlayerInfoMgr.data.AddTapShooterTimes();
 
                         // Logged after the increment, so the event carries the new count.
-                        DataAnalysisMgr.S.CustomEvent("AddShooterPanel", GameData.data.GetAddShooterTimes().ToString());
+                        DataAnalysisMgr.S.CustomEvent("AddShooterPanel", PlayerInfoMgr.data.GetAddShooterTimes().ToString());
 
-                        GameData.data.AddTotalWatchADCount();
+                        PlayerInfoMgr.data.AddTotalWatchADCount();
 
                         NewGamingPanel skill_001 = TMonoSingleton<UIMgr>.S.FindPanel<SydaTia.Game.UIID>(SydaTia.Game.UIID.GamingPanel) as NewGamingPanel;
 

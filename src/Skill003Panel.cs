@@ -36,7 +36,7 @@ namespace SydaTia.Game
             }
 
             // Restores the saved remaining time, which is stored in whole seconds.
-            CurSkill003DurTime = GameData.data.GetSkill003DurTime();
+            CurSkill003DurTime = PlayerInfoMgr.data.GetSkill003DurTime();
 
             if (CurSkill003DurTime <= 0)
                 m_Skill003TimesText.text = "00:00";
@@ -71,7 +71,7 @@ namespace SydaTia.Game
                     {
                         DataAnalysisMgr.S.CustomEvent("Skill", "003");
 
-                        GameData.data.AddTotalWatchADCount();
+                        PlayerInfoMgr.data.AddTotalWatchADCount();
 
                         CurSkill003DurTime += AddEveryDurTime;
                         // Caps the total, so at 1700 seconds an ad brings it to 1800, not 1880.
@@ -81,7 +81,7 @@ namespace SydaTia.Game
                         // away.
                         LastSaveTime = Time.time;
                         int duration = (int)CurSkill003DurTime;
-                        GameData.data.SaveSkill003DurTime(duration);
+                        PlayerInfoMgr.data.SaveSkill003DurTime(duration);
                         m_Skill003Fill.fillAmount = CurSkill003DurTime / MaxSkill003DurTime;
 
                         // The full remaining time is passed on, not just the 180 seconds added.
@@ -107,7 +107,7 @@ namespace SydaTia.Game
                 if (CurSkill003DurTime > 0)
                 {
                     int duration = (int)CurSkill003DurTime;
-                    GameData.data.SaveSkill003DurTime(duration);
+                    PlayerInfoMgr.data.SaveSkill003DurTime(duration);
                     LastSaveTime = Time.time;
                 }
             }

@@ -5,20 +5,20 @@ using SydaTia.Game;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// One Weapon row. Name, Value, Unlock and Pricetype are raw strings, and priceNumber is the
-    /// only numeric field besides id.
+    /// One Weapon row. Name and Value are raw strings; Unlock, Pricetype and PriceNumber are read
+    /// as unlockStart, type and aDNum.
     /// </summary>
     public class TDWeapon
     {
         
         private string m_Name;
         private string m_Value;
-        private string m_Unlock;
+        private EInt m_Unlock = 0;
         /// <summary>
-        /// The header is spelled "Pricetype" while the property is priceType. The header string,
+        /// The header is spelled "Pricetype" while the property is type. The header string,
         /// not the property name, is what is matched against the file.
         /// </summary>
-        private string m_Pricetype;
+        private EInt m_Pricetype = 0;
         private EInt m_Id = 0;
         private EInt m_PriceNumber = 0;
 
@@ -54,7 +54,7 @@ namespace SydaTia.Game
         }
 
 
-        public string unlock
+        public int unlockStart
         {
             get {
                 return m_Unlock;
@@ -62,13 +62,13 @@ namespace SydaTia.Game
         }
 
 
-        public string priceType {
+        public int type {
             get {
                     return m_Pricetype;
                 }
         }
 
-        public int priceNumber
+        public int aDNum
         {
             get {
                     return m_PriceNumber;
@@ -96,10 +96,10 @@ namespace SydaTia.Game
                         m_Value = dataR.ReadString();
                         break;
                     case 3:
-                        m_Unlock = dataR.ReadString();
+                        m_Unlock = dataR.ReadInt();
                         break;
                     case 4:
-                        m_Pricetype = dataR.ReadString();
+                        m_Pricetype = dataR.ReadInt();
                         break;
                     case 5:
                         m_PriceNumber = dataR.ReadInt();

@@ -86,9 +86,9 @@ namespace SydaTia.Game
         {
             // A negative timeCount means no cooldown is running; the label shows the chances left
             // out of 3.
-            if (GameData.data.wheelData.timeCount < 0)
+            if (PlayerInfoMgr.data.wheelData.timeCount < 0)
             {
-                m_SpinCountText.text = $"FREE({3 - GameData.data.wheelData.chance}/3)";
+                m_SpinCountText.text = $"FREE({3 - PlayerInfoMgr.data.wheelData.chance}/3)";
                 m_TimeCount.gameObject.SetActive(false);
                 m_ImgSpin.gameObject.SetActive(true);
                 if (!m_IsWheel)
@@ -101,7 +101,7 @@ namespace SydaTia.Game
             {
                 m_TimeCount.gameObject.SetActive(true);
                 m_ImgSpin.gameObject.SetActive(false);
-                m_TimeCount.text = SetShowTime(GameData.data.wheelData.timeCount);
+                m_TimeCount.text = SetShowTime(PlayerInfoMgr.data.wheelData.timeCount);
                 m_BtnDraw.interactable = false;
             }
         }
@@ -123,7 +123,7 @@ namespace SydaTia.Game
         {
             if (!m_IsWheel)
             {
-                if (GameData.data.wheelData.timeCount >= 0)
+                if (PlayerInfoMgr.data.wheelData.timeCount >= 0)
                 {
                     m_BtnDraw.interactable = false;
                 }
@@ -174,7 +174,7 @@ namespace SydaTia.Game
 
         private bool AddChanceData()
         {
-            return GameData.data.wheelData.AddChance(1);
+            return PlayerInfoMgr.data.wheelData.AddChance(1);
         }
 
         private void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)
@@ -184,7 +184,7 @@ namespace SydaTia.Game
                 // The wheel only spins after the ad has both shown and granted its reward.
                 CheckWheel();
 
-                GameData.data.AddTotalWatchADCount();
+                PlayerInfoMgr.data.AddTotalWatchADCount();
             }
         }
 

@@ -1,0 +1,11 @@
+namespace Ixberex
+{
+    /// <summary>
+    /// Event ids the SDK adapters send through EventSystem.
+    /// </summary>
+    public enum SDKEventID
+    {
+        OnFBLoginEvent,
+        OnFBRefreshRankScoreEvent,
+    }
+}
