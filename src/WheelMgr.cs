@@ -30,6 +30,7 @@ namespace SydaTia.Game
             m_WheelData = DataClassHandler<GameData>.data.wheelData;
             lstWheelIds = new List<TDWheel>();
             m_DicRandomWheel = new Dictionary<int, List<int>>();
+            InitWheelIds();
         }
 
         /// <summary>

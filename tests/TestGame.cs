@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Ixberex;
@@ -72,6 +74,27 @@ namespace Tests
 		public static void Click(object owner, string buttonField)
 		{
 			Field<Button>(owner, buttonField).onClick.Invoke();
+		}
+
+		/// <summary>
+		/// Starts the game in a new process, as the README's start command does, on the save folder given;
+		/// returns what it printed.
+		/// </summary>
+		public static string RunHost(string persistentDataPath, float seconds)
+		{
+			string dll = Path.Combine(AppContext.BaseDirectory, "Example.dll");
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + seconds.ToString(CultureInfo.InvariantCulture));
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			info.UseShellExecute = false;
+			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = persistentDataPath;
+			using (Process process = Process.Start(info))
+			{
+				var error = process.StandardError.ReadToEndAsync();
+				string output = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				return output + error.Result;
+			}
 		}
 
 		public static GameData data
