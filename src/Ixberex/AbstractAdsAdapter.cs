@@ -6,23 +6,16 @@ namespace Ixberex
     /// </summary>
     public abstract class AbstractAdsAdapter
     {
-        private bool m_IsInit;
-
         public abstract string adPlatform
         {
             get;
         }
 
-        public bool isInit
-        {
-            get { return m_IsInit; }
-        }
-
         public bool InitAdapter(SDKConfig config, SDKAdapterConfig adapterConfig)
         {
-            m_IsInit = DoAdapterInit(config, adapterConfig);
-            Log.i("Ads adapter " + adPlatform + " init: " + m_IsInit);
-            return m_IsInit;
+            bool isInit = DoAdapterInit(config, adapterConfig);
+            Log.i("Ads adapter " + adPlatform + " init: " + isInit);
+            return isInit;
         }
 
         protected abstract bool DoAdapterInit(SDKConfig config, SDKAdapterConfig adapterConfig);

@@ -26,12 +26,6 @@ namespace Ixberex
             }
         }
 
-        public Color GetColor(string name)
-        {
-            Color color;
-            return m_ColorMap.TryGetValue(name, out color) ? color : Color.white;
-        }
-
         private static float ToFloat(JsonData value)
         {
             return value.IsInt ? (int)value : (float)(double)value;

@@ -8,17 +8,9 @@ namespace Ixberex
     /// </summary>
     public class SecurityMgr : TSingleton<SecurityMgr>
     {
-        private bool m_IsGenuine = true;
-
-        public bool isGenuine
-        {
-            get { return m_IsGenuine; }
-        }
-
         public void DoSecurityChecker()
         {
-            m_IsGenuine = !Application.genuineCheckAvailable || Application.genuine;
-            if (!m_IsGenuine)
+            if (Application.genuineCheckAvailable && !Application.genuine)
             {
                 Log.e("SecurityMgr: the build was changed after it was made");
             }
