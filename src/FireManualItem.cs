@@ -3,8 +3,8 @@ using Ixberex;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Upgrade row of the automatic fire, driven by FireManualData and the AutoStrength table.
-    /// The first level bought unlocks automatic fire.
+    /// Upgrade row of the manual fire (tap power), driven by FireManualData and the
+    /// ManualStrength table. The first level bought unlocks manual fire.
     /// </summary>
     public class FireManualItem : FireUpgradeItem
     {

@@ -14,7 +14,7 @@ namespace SydaTia.Game
     public class GameCtrl : TMonoSingleton<GameCtrl>
     {
         /// <summary>
-        /// Spacing of the grass grid; the mower's speed in Car is worked out from it too.
+        /// Spacing of the grass grid.
         /// </summary>
         public const float GRASS_SPACE = 0.36f;
         private const float GRASS_PLY_HEIGHT = 0.05f;
@@ -48,6 +48,7 @@ namespace SydaTia.Game
         private float m_Skill2Time;
         private float m_SkillLastFire;
         private float m_Skill003Time;
+        private bool m_WheelUnlocked;
 
         public TDMission TDMission
         {
@@ -107,12 +108,15 @@ namespace SydaTia.Game
         #region Coins
 
         /// <summary>
-        /// Coins for one grass layer: the grass value level's value times the floor's base value.
+        /// Coins for one grass layer: the grass value level's value times the floor's base value,
+        /// times the profit of the skin in use (x1.0 and 0.1 more a level, as its skin row shows).
         /// </summary>
         public BigInteger GetBaseCoin()
         {
             GameData data = DataClassHandler<GameData>.data;
-            return new BigInteger(TDValueTable.GetData(data.grassvalueData.GrassValueLv).value) * new BigInteger(TDGroundTable.GetData(data.GetGroundLv()).baseValue);
+            SkinLvlData skin = data.skinData.GetSkinLvlData(data.skinData.usingId);
+            int profit = 10 + (skin == null ? 0 : skin.lvl);
+            return new BigInteger(TDValueTable.GetData(data.grassvalueData.GrassValueLv).value) * new BigInteger(TDGroundTable.GetData(data.GetGroundLv()).baseValue) * profit / 10;
         }
 
         /// <summary>
@@ -160,6 +164,14 @@ namespace SydaTia.Game
             m_AllGrassCount = mission.allGrassCount;
             ShowSkill003Grass(m_Skill003Time > 0);
             LayCarPoints(rows, cols);
+            // The wheel unlocks from mission 3, or on any floor above 1; when that happens during
+            // play, the gaming panel shows its button.
+            bool wheelUnlocked = mission.id >= 3 || DataClassHandler<GameData>.data.GetGroundLv() > 1;
+            if (isGrow && wheelUnlocked && !m_WheelUnlocked)
+            {
+                (TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel) as NewGamingPanel).OpenWeelPanel();
+            }
+            m_WheelUnlocked = wheelUnlocked;
         }
 
         /// <summary>

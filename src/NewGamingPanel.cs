@@ -57,6 +57,8 @@ namespace SydaTia.Game
 
         [SerializeField]
         private Button m_BtnWheel;
+        [SerializeField]
+        private Button m_BtnSkin;
 
         [SerializeField]
         private Button m_BtnSkill001;
@@ -618,6 +620,7 @@ namespace SydaTia.Game
             }
 
             TSingleton<EventSystem>.S.Register(EventID.OnCoinsAdd, UpdateGoldtext);
+            TSingleton<EventSystem>.S.Register(EventID.OnSkinLvlRefresh, OnSkinLvlRefresh);
             TSingleton<EventSystem>.S.Register(EventID.AddWatchADCount, OnRedPoint);
             m_ScrollRect.onValueChanged.AddListener(UpdateScrollUI);
 
@@ -635,6 +638,7 @@ namespace SydaTia.Game
             {
                 this.m_BtnWheel.onClick.AddListener(OnClickWheel);
             }
+            m_BtnSkin.onClick.AddListener(OnClickSkin);
             if (this.m_BtnSkill001 != null)
             {
                 this.m_BtnSkill001.onClick.AddListener(OnSkill001ADClick);
@@ -759,11 +763,12 @@ namespace SydaTia.Game
             SetGoldSize(goldSize);
         }
         /// <summary>
-        /// Only the coin listener is removed here; the AddWatchADCount registration stays in place.
+        /// The coin and skin listeners are removed here; the AddWatchADCount registration stays in place.
         /// </summary>
         void OnDisable()
         {
             TSingleton<EventSystem>.S.UnRegister(EventID.OnCoinsAdd, UpdateGoldtext);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnSkinLvlRefresh, OnSkinLvlRefresh);
         }
         /// <summary>
         /// The pop plays only from rest scale, so coin events arriving mid-animation do not
@@ -842,6 +847,10 @@ namespace SydaTia.Game
         void OpenLevelMapPanel()
         {
             UIMgr.S.OpenTopPanel<UIID>(UIID.GroundLevelUpPanel, null);
+        }
+        void OnClickSkin()
+        {
+            UIMgr.S.OpenTopPanel<UIID>(UIID.GamingSkinPanel, null);
         }
     }
 }

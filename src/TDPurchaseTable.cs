@@ -69,19 +69,6 @@ namespace SydaTia.Game
             }
         }
 
-        public static void Reload(byte[] fileData)
-        {
-            Parse(fileData);
-        }
-
-        public static int count
-        {
-            get
-            {
-                return m_DataCache.Count;
-            }
-        }
-
         public static List<TDPurchase> dataList
         {
             get

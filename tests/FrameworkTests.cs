@@ -48,7 +48,7 @@ namespace Tests
 			BigInteger big = new BigInteger("9223372036854775807") * 1000 + 1;
 			Assert.Equal("9223372036854775807001", big.ToString());
 			Assert.Equal(big, new BigInteger(big.ToString()));
-			Assert.True(big > long.MaxValue);
+			Assert.True(big > new BigInteger(long.MaxValue));
 			Assert.True(new BigInteger("-5") < 0);
 			Assert.Equal(-1, new BigInteger(5).CompareTo(new BigInteger(6)));
 			Assert.Equal("3", (new BigInteger(7) / 2).ToString());

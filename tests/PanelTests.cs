@@ -39,7 +39,8 @@ namespace Tests
 
 		private static List<GamingSkinItem> OpenSkinRows(out GamingSkinPanel panel)
 		{
-			panel = UIMgr.S.OpenPanel(UIID.GamingSkinPanel) as GamingSkinPanel;
+			TestGame.Click(TestGame.Panel<NewGamingPanel>(UIID.GamingPanel), "m_BtnSkin");
+			panel = TestGame.Panel<GamingSkinPanel>(UIID.GamingSkinPanel);
 			EngineLoop.Step(EngineLoop.frameTime);
 			return Children<GamingSkinItem>(TestGame.Field<ScrollRect>(panel, "m_Scroll").content);
 		}

@@ -24,11 +24,18 @@ namespace Tests
 			get { return GameCtrl.S.GrassRoot.transform; }
 		}
 
-		/// <summary>Coins for one grass layer, from the grass value row and the floor row.</summary>
-		private static BigInteger BaseCoin()
+		/// <summary>Coins for one grass layer, from the grass value row and the floor row, without the skin's profit.</summary>
+		private static BigInteger PlainCoin()
 		{
 			return new BigInteger(TDValueTable.GetData(TestGame.data.grassvalueData.GrassValueLv).value)
 				* new BigInteger(TDGroundTable.GetData(TestGame.data.GetGroundLv()).baseValue);
+		}
+
+		/// <summary>Coins for one grass layer: the plain coin times the profit of the skin in use (x1.0, 0.1 more a level).</summary>
+		private static BigInteger BaseCoin()
+		{
+			SkinData skins = TestGame.data.skinData;
+			return PlainCoin() * (10 + skins.GetSkinLvlData(skins.usingId).lvl) / 10;
 		}
 
 		/// <summary>Brings the world back to play: chest claimed, skills over, shooter refilled and free.</summary>
@@ -144,6 +151,59 @@ namespace Tests
 			finally
 			{
 				shooter.IsUIStop = false;
+			}
+		}
+
+		[Fact]
+		public void CutGrassPaysTheProfitOfTheSkinInUse()
+		{
+			Resume();
+			SkinData skins = TestGame.data.skinData;
+			int usingId = skins.usingId;
+			skins.SetUsingSkin(0);
+			while (skins.GetSkinLvlData(0).lvl < 10)
+			{
+				skins.AddSkinLvl(0);
+			}
+			try
+			{
+				int rate = TestGame.Field<float>(GameCtrl.S, "m_Skill003Time") > 0 ? 2 : 1;
+				BigInteger coins = PlayerInfoMgr.playerCoins;
+				// Three layers cut, paid as the mower and the cuts pay them; level 10 shows x2.0.
+				GameCtrl.S.AddCoin(3, GameCtrl.S.GrassRoot.transform);
+				Assert.Equal(coins + PlainCoin() * 2 * (3 * rate), PlayerInfoMgr.playerCoins);
+			}
+			finally
+			{
+				skins.SetUsingSkin(usingId);
+			}
+		}
+
+		[Fact]
+		public void WheelButtonShowsOnceTheThirdFieldOfTheFirstFloorIsLaid()
+		{
+			Resume();
+			GameData data = TestGame.data;
+			int floor = data.GroundLv;
+			GameObject wheel = TestGame.Field<Button>(Gaming, "m_BtnWheel").gameObject;
+			try
+			{
+				// The second field of the first floor, laid as at a start: the wheel is still locked.
+				data.GroundLv = 1;
+				data.InitCurMissionNum();
+				data.AddMissionNum();
+				GameCtrl.S.CreatGrass(false);
+				wheel.SetActive(false);
+
+				Claim(ClearField(), "m_ClaimBtn");
+
+				Assert.Equal(3, GameCtrl.S.TDMission.id);
+				Assert.True(wheel.activeSelf);
+				Assert.True(TestGame.Field<Image>(Gaming, "WheelTips").gameObject.activeSelf);
+			}
+			finally
+			{
+				data.GroundLv = floor;
 			}
 		}
 

@@ -176,33 +176,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BoundKeyFiresOncePerPressAndRebindingReplacesIt()
-		{
-			int first = 0;
-			int second = 0;
-			try
-			{
-				MyTestBehaviour.BindingKeycodeEvent(KeyCode.F5, _ => first++);
-				Input.PressKey(KeyCode.F5);
-				EngineLoop.Run(0.2f);
-				Assert.Equal(1, first);
-
-				MyTestBehaviour.ReBinding(KeyCode.F6, _ => second++);
-				Input.PressKey(KeyCode.F5);
-				EngineLoop.Step(EngineLoop.frameTime);
-				Input.PressKey(KeyCode.F6);
-				EngineLoop.Run(0.2f);
-				Assert.Equal(1, first);
-				Assert.Equal(1, second);
-			}
-			finally
-			{
-				MyTestBehaviour.BreakBinding();
-			}
-		}
-
-		[Fact]
-		public void ActionHandlerRunsItsActionOnItsKeyAndTakesReplacements()
+		public void BoundKeyFiresOncePerPressAndRebindingTakesTheHandlersReplacedKeyAndAction()
 		{
 			int first = 0;
 			int second = 0;
@@ -220,7 +194,7 @@ namespace Tests
 				Input.PressKey(KeyCode.F7);
 				EngineLoop.Step(EngineLoop.frameTime);
 				Input.PressKey(KeyCode.F8);
-				EngineLoop.Step(EngineLoop.frameTime);
+				EngineLoop.Run(0.2f);
 				Assert.Equal(1, first);
 				Assert.Equal(1, second);
 			}

@@ -29,7 +29,7 @@ namespace Tests
 				Assert.Contains("Table loaded: " + meta.tableName, log);
 			}
 			Assert.True(TDGroundTable.count > 0 && TDMissionTable.count > 0 && TDWheelTable.count > 0);
-			Assert.True(File.Exists(DataClassHandler<GameData>.dataFilePath) || TestGame.data != null);
+			Assert.True(TestGame.RunUntil(() => File.Exists(DataClassHandler<GameData>.dataFilePath), DataClassHandler<GameData>.AUTO_SAVE_DELAY + 1f));
 
 			NewGamingPanel panel = TestGame.Panel<NewGamingPanel>(UIID.GamingPanel);
 			Assert.NotNull(panel);

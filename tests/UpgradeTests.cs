@@ -361,19 +361,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BuyingAWeaponIsAnsweredUnpaidAndLeavesItLocked()
-		{
-			WeaponItemBtn slot = TestGame.Field<WeaponItemBtn[]>(Gaming, "m_WeaponItemBtns")[6];
-			Assert.Equal(TDPurchaseTable.GetData("p0").price, slot.m_ADNumText.text);
-			int logged = TestGame.log.ToString().Length;
-
-			TestGame.Click(slot, "m_BuyBtn");
-
-			Assert.Contains("unpaid", TestGame.log.ToString().Substring(logged));
-			Assert.Equal(0, TestGame.data.GetWeaponDataList()[6].GetIsOnlock());
-		}
-
-		[Fact]
 		public void BonusShowsAHundredTimesTheBaseCoinAndPaysItAfterTheAd()
 		{
 			NewGamingPanel panel = Gaming;

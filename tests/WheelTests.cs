@@ -66,7 +66,7 @@ namespace Tests
 
 		private static void SetRewardedAdCached(bool cached)
 		{
-			CBLocation location = CBLocation.locationFromName(AdsMgr.S.GetAdInterface("Reward0").config.unitID);
+			CBLocation location = CBLocation.locationFromName(SDKConfig.S.adUnits.Find(unit => unit.name == "Reward0").unitID);
 			if (cached)
 			{
 				Chartboost.cacheRewardedVideo(location);
@@ -191,33 +191,17 @@ namespace Tests
 			CloseWheel(panel);
 		}
 
-		[Fact]
-		public void RewardPanelDoublesAfterAnAdWithTheRateOfThePrize()
+		[Theory]
+		[InlineData("2000", 3)]
+		[InlineData("2001", 2)]
+		public void RewardRateIsThreeUpTo2000CoinsAndTwoAbove(string prize, int rate)
 		{
-			RewardPanel panel = OpenPrize(0);
-			BigInteger prize = new BigInteger(TMonoSingleton<WheelMgr>.S.GetRewardAmountStr(0));
-			int rate = prize <= 2000 ? 3 : 2;
+			RewardPanel panel = (RewardPanel)UIMgr.S.OpenTopPanel(UIID.RewardPanel, null, prize);
 			Assert.Equal("Claim x " + rate, TestGame.Field<Text>(panel, "m_TxtDouble").text);
 			BigInteger coins = PlayerInfoMgr.playerCoins;
 			TestGame.Click(panel, "m_BtnDouble");
-			Assert.Equal((coins + prize * rate).ToString(), PlayerInfoMgr.playerCoins.ToString());
+			Assert.Equal((coins + new BigInteger(prize) * rate).ToString(), PlayerInfoMgr.playerCoins.ToString());
 			Assert.True(TestGame.RunUntil(() => TestGame.Panel<RewardPanel>(UIID.RewardPanel) == null, 1f));
-		}
-
-		[Fact]
-		public void RewardRateIsThreeUpTo2000CoinsAndTwoAbove()
-		{
-			string[] prizes = { "2000", "2001" };
-			int[] rates = { 3, 2 };
-			for (int i = 0; i < 2; i++)
-			{
-				RewardPanel panel = (RewardPanel)UIMgr.S.OpenTopPanel(UIID.RewardPanel, null, prizes[i]);
-				Assert.Equal("Claim x " + rates[i], TestGame.Field<Text>(panel, "m_TxtDouble").text);
-				BigInteger coins = PlayerInfoMgr.playerCoins;
-				TestGame.Click(panel, "m_BtnDouble");
-				Assert.Equal((coins + new BigInteger(prizes[i]) * rates[i]).ToString(), PlayerInfoMgr.playerCoins.ToString());
-				Assert.True(TestGame.RunUntil(() => TestGame.Panel<RewardPanel>(UIID.RewardPanel) == null, 1f));
-			}
 		}
 
 		[Fact]

@@ -17,11 +17,6 @@ namespace Ixberex
 
         public Action onProcessFinish;
 
-        public bool isFinish
-        {
-            get { return m_IsFinish; }
-        }
-
         protected override void OnComAwake()
         {
             InitExechuteContainer();

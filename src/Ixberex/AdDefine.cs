@@ -10,7 +10,6 @@ namespace Ixberex
         public const string SDK_CONFIG_PATH = "Config/SDKConfig";
 
         public const string AD_TYPE_REWARD_VIDEO = "RewardVideo";
-        public const string AD_TYPE_INTERSTITIAL = "Interstitial";
 
         public const string AD_PLACEMENT_MAIN_INTER = "MainInter";
     }

@@ -18,11 +18,6 @@ namespace Ixberex
             m_Config = config;
         }
 
-        public AdUnitConfig config
-        {
-            get { return m_Config; }
-        }
-
         public abstract bool isAdReady
         {
             get;

@@ -22,7 +22,6 @@ namespace Ixberex
         public bool isNoAdsMode
         {
             get { return PlayerPrefs.GetInt(KEY_NO_ADS_MODE, 0) == 1; }
-            set { PlayerPrefs.SetInt(KEY_NO_ADS_MODE, value ? 1 : 0); }
         }
 
         public void InitAllAdData()

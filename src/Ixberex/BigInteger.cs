@@ -31,17 +31,7 @@ namespace Ixberex
             m_Value = value;
         }
 
-        public static BigInteger Parse(string value)
-        {
-            return new BigInteger(value);
-        }
-
         public static implicit operator BigInteger(int value)
-        {
-            return new BigInteger(value);
-        }
-
-        public static implicit operator BigInteger(long value)
         {
             return new BigInteger(value);
         }

@@ -1,8 +1,8 @@
+// Stand-in for the analytics service, which is not part of this build.
 namespace Ixberex
 {
     /// <summary>
-    /// Stand-in for the analytics service, which is not part of this build: each custom event is
-    /// written to the log.
+    /// Each custom event is written to the log.
     /// </summary>
     public class DataAnalysisMgr : TMonoSingleton<DataAnalysisMgr>
     {

@@ -14,10 +14,6 @@ namespace Ixberex
     {
         private Dictionary<object, OnEvent> m_ListenerMap = new Dictionary<object, OnEvent>();
 
-        public EventSystem()
-        {
-        }
-
         public void Register<T>(T key, OnEvent fun) where T : IConvertible
         {
             OnEvent listeners;

@@ -1,3 +1,4 @@
+// Stand-in for the Facebook sign-in and scores service, which is not part of this build.
 using System.Collections.Generic;
 
 namespace Ixberex
@@ -38,14 +39,13 @@ namespace Ixberex
     }
 
     /// <summary>
-    /// Stand-in for the Facebook sign-in and scores service, which is not part of this build: the
-    /// player is not signed in and has no friends, so the ranking holds only the player's own
+    /// The player is not signed in and has no friends, so the ranking holds only the player's own
     /// entry with the last score posted here.
     /// </summary>
     public class FacebookSocialAdapter : TSingleton<FacebookSocialAdapter>
     {
         private FBUserInfoMgr m_UserInfoMgr = new FBUserInfoMgr();
-        private UserInfoBase m_SelfUserInfo = new UserInfoBase("self", "Player", 0);
+        private UserInfoBase m_SelfUserInfo = new UserInfoBase(0);
 
         public FacebookSocialAdapter()
         {

@@ -5,14 +5,10 @@ namespace Ixberex
     /// </summary>
     public class UserInfoBase
     {
-        public string userID;
-        public string userName;
         public int score;
 
-        public UserInfoBase(string userID, string userName, int score)
+        public UserInfoBase(int score)
         {
-            this.userID = userID;
-            this.userName = userName;
             this.score = score;
         }
     }

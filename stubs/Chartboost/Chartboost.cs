@@ -14,7 +14,6 @@ namespace ChartboostSDK
 
     public enum CBClickError
     {
-        Internal
     }
 
     public class CBLocation

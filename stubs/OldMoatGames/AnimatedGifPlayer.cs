@@ -5,15 +5,7 @@ namespace OldMoatGames
 {
     public enum GifPath
     {
-        StreamingAssetsPath,
-        PersistentDataPath,
-        TemporaryCachePath
-    }
-
-    public enum GifPlayerState
-    {
-        Disabled,
-        Playing
+        StreamingAssetsPath
     }
 
     public class AnimatedGifPlayer : MonoBehaviour
@@ -21,12 +13,9 @@ namespace OldMoatGames
         public GifPath Path = GifPath.StreamingAssetsPath;
         public string FileName = "";
 
-        public GifPlayerState State { get; private set; }
-
-        // Nothing is decoded: the player only starts playing the named file.
+        // Nothing is decoded: the player has nothing to start.
         public void Init()
         {
-            State = GifPlayerState.Playing;
         }
     }
 }

@@ -18,10 +18,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }

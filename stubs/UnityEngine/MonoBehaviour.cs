@@ -20,11 +20,6 @@ namespace UnityEngine
                 m_Method = method;
             }
 
-            public bool exists
-            {
-                get { return m_Method != null; }
-            }
-
             public object Call(MonoBehaviour target)
             {
                 if (m_Method == null)
