@@ -124,16 +124,18 @@ namespace SydaTia.Game
                 TSingleton<FloatMessage>.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
-            if (BtnIsDoubleClaimEnd) { return; }
+            if (BtnIsDoubleClaimEnd || BtnIsClaimEnd) { return; }
             // Set before showing, so repeated taps cannot start a second ad.
             BtnIsDoubleClaimEnd = true;
 
             AdDisplayer.Builder()
                 .SetOnAdShowResultCallback((bool isShowSuccess, bool isRewardSuccess, string rewardID) =>
                 {
-                    if (isShowSuccess && isRewardSuccess)
+                    if (isShowSuccess && isRewardSuccess && !BtnIsClaimEnd)
                     {
-                        // Only a shown and rewarded view pays out. Value 2 doubles the coin grant.
+                        // Only a shown and rewarded view pays out, and it ends the plain claim too.
+                        // Value 2 doubles the coin grant.
+                        BtnIsClaimEnd = true;
                         GameCtrl.S.BoxValueIndex = 0;
                         DataClassHandler<GameData>.data.AddTotalWatchADCount();
                         m_RewardText.text = "+ " + StringHelper.FormatBigMoney(GameCtrl.S.GetBaseCoin() * Define.BOX_COIN_RATE * BoxValueStrength);

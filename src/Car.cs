@@ -65,10 +65,10 @@ namespace SydaTia.Game
             Power = TDManualStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).strength;
             CurGrassC = TDMissionTable.GetData(DataClassHandler<GameData>.data.GetCurMissionNum() + 1).pliesNumber;
             GrassJianGe = 0.36f;
-            // Integer division happens before the cap. Power 6, strength 1, 2 layers gives 3, so 3
-            // * 0.36 * 0.3 = 0.324 per second. The cap of 30 limits this to 3.24. A zero strength
-            // or layer count throws.
-            MoveSpeed = Mathf.Min(Power / CurGrassS / CurGrassC, 30) * GrassJianGe*0.3f;
+            // Power 6, strength 1, 2 layers gives 3, so 3 * 0.36 * 0.3 = 0.324 per second. The cap
+            // of 30 limits this to 3.24. Power below strength × layers still gives a slow speed
+            // (6 / 4 / 3 = 0.5).
+            MoveSpeed = Mathf.Min((float)Power / CurGrassS / CurGrassC, 30) * GrassJianGe*0.3f;
             // Cruise speed of 3.6 per second, used while no grass is within 2 units ahead.
             TempSpeed = 10*GrassJianGe;
             LastPos = m_Transform.position;
@@ -125,7 +125,7 @@ namespace SydaTia.Game
 
                     m_Model.SetActive(true);
                 }
-                MoveSpeed = Mathf.Min(Power / CurGrassS / CurGrassC, 30) * GrassJianGe*0.3f;
+                MoveSpeed = Mathf.Min((float)Power / CurGrassS / CurGrassC, 30) * GrassJianGe*0.3f;
 
 
                 // Strength, power and layer count are reread only once per Cutcd seconds. Between

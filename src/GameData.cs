@@ -96,9 +96,10 @@ namespace SydaTia.Game
             }
             lastPlayTimeString = "0";
             fistStartTimeString = DateTime.Now.ToLongDateString();
-            // Starting gold is set directly and not parsed from strCoins, so strCoins stays as it
-            // was until the first AddGoldCount rewrites it from this value.
+            // Starting gold is set directly and not parsed from strCoins; strCoins is written from
+            // it, so the saved balance is the one shown.
             m_GoldCount = 8888888;
+            strCoins = m_GoldCount.ToString();
             m_GoldTotalCount = new BigInteger(totalCoins);
             if (String.IsNullOrEmpty(this.strExp))
             {
@@ -371,9 +372,8 @@ namespace SydaTia.Game
 
 		public void SetGrassSkin(int id)
 		{
-			// Unlike the other setters, this does not mark the data dirty, so the skin choice is
-			// saved only when something else changes.
 			m_CurGrassSkin = id;
+			SetDataDirty();
 		}
 
 		public int GetGrassSkin()
@@ -586,13 +586,9 @@ namespace SydaTia.Game
             {
                 m_GoldTotalCount = new BigInteger(totalCoins);
             }
-            // Both signs are added as their absolute value, so spending coins also raises the
-            // lifetime total. For example, AddTotalCoins(-50) adds 50.
-            if (count < 0)
-            {
-                m_GoldTotalCount -= count;
-            }
-            else
+            // Only gains are added, so spending coins leaves the lifetime total as it is. For
+            // example, AddTotalCoins(-50) adds nothing.
+            if (count > 0)
             {
                 m_GoldTotalCount += count;
             }
@@ -614,8 +610,7 @@ namespace SydaTia.Game
             {
                 m_GoldCount = new BigInteger(strCoins);
             }
-            // Gold is clamped at 0. The full count, even an overdraft, still goes to the lifetime
-            // total.
+            // Gold is clamped at 0. The lifetime total takes only gains.
             m_GoldCount += count;      
             if (m_GoldCount < 0)
             {
@@ -745,14 +740,14 @@ namespace SydaTia.Game
 
         public int GetPassDay()
         {
-            // Every year change adds a flat 365, so leap years give no extra day. For example,
-            // going from Dec 31 (day 365) to Jan 1 of the next year gives 365 + (1 - 365) = 1.
+            // A year change adds the days from one New Year to the other, leap days included. For
+            // example, going from Dec 31 of a leap year (day 366) to Jan 1 gives 366 + (1 - 366) = 1.
             DateTime startTime = DateTime.Parse(fistStartTimeString);
             DateTime nowTime = DateTime.Now;
             int year = nowTime.Year - startTime.Year;
             if (year != 0)
             {
-                    year = year*365;
+                    year = (new DateTime(nowTime.Year, 1, 1) - new DateTime(startTime.Year, 1, 1)).Days;
             }
             return   year + (nowTime.DayOfYear - startTime.DayOfYear);
         }

@@ -194,10 +194,10 @@ namespace SydaTia.Game
         }
         bool OnIsMaxLv()
         {
-            // Levels 299 and above count as the cap, and the label shows "Lv:300". This returns
+            // Level 300 is the cap, and the label shows "Lv:300". This returns
             // true and disables both buttons, so callers must return at once and not overwrite the
             // labels through UpdateUI.
-            if (DataClassHandler<GameData>.data.grassvalueData.GrassValueLv >= 299)
+            if (DataClassHandler<GameData>.data.grassvalueData.GrassValueLv >= 300)
             {
                 LvText.text = "Lv:300";
                 DesText.text = "Grass Value: Max";

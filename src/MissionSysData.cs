@@ -83,10 +83,9 @@ namespace SydaTia.Game
 
 		public void SetIsOnlock()
 		{
-			// This sends the unlock event but does not mark the data dirty, so the unlock is only
-			// saved with a later change.
 			m_isOnlock = 1;
 			TSingleton<EventSystem>.S.Send<EventID>(EventID.SkillOnlock,m_id);
+			SetDataDirty();
 		}
 
 		public float GetColdTime()

@@ -36,6 +36,7 @@ namespace SydaTia.Game
             {
                 callback(null);
             }
+            www.Dispose();
         }
     }
 }

@@ -11,8 +11,8 @@ namespace SydaTia.Game
 
     /// <summary>
     /// Main in-play panel. Update drives four checks each frame: the Skill003 countdown, the
-    /// ammo-empty prompt, the flying skill offer and the next-map hint. Listeners and event
-    /// registrations are added in OnUIInit.
+    /// ammo-empty prompt, the flying skill offer and the next-map hint. Listeners are added in
+    /// OnUIInit, event registrations in OnEnable.
     /// </summary>
     public class NewGamingPanel : AbstractPanel
     {
@@ -84,6 +84,7 @@ namespace SydaTia.Game
         [SerializeField]
         private Image Skill003Dur;
         private BigInteger m_BonusNum;
+        private int m_BonusTimerID;
         private bool isShowSkillADFree;
         [SerializeField]
         private Image Skill003A;
@@ -127,6 +128,7 @@ namespace SydaTia.Game
         {
             if (TapPowerTipsTweenAnim != null)
             {
+                TapPowerTipsTweenAnim.Rewind();
                 TapPowerTipsTweenAnim.Kill();
             }
             TapPowerTips.gameObject.SetActive(false);
@@ -156,6 +158,7 @@ namespace SydaTia.Game
         {
             if (WheelTipsTweenAnim != null)
             {
+                WheelTipsTweenAnim.Rewind();
                 WheelTipsTweenAnim.Kill();
             }
             WheelTips.gameObject.SetActive(false);
@@ -175,6 +178,7 @@ namespace SydaTia.Game
         {
             if (Skill003TweenAnim != null)
             {
+                Skill003TweenAnim.Rewind();
                 Skill003TweenAnim.Kill();
             }
             Skill003Tips.gameObject.SetActive(false);
@@ -366,6 +370,7 @@ namespace SydaTia.Game
                 if (CurSkill003DurTime <= 0)
                 {
                     CurSkill003DurTime = 0;
+                    DataClassHandler<GameData>.data.SaveSkill003DurTime(0);
                     m_BtnSkill003.gameObject.SetActive(true);
                     Skill003B.gameObject.SetActive(false);
                     Skill003A.gameObject.SetActive(true);
@@ -503,6 +508,7 @@ namespace SydaTia.Game
                 {
                     if (MapBtnTween != null)
                     {
+                        MapBtnTween.Rewind();
                         MapBtnTween.Kill();
                     }
                     if (MapBtn.gameObject.transform.GetChild(0).gameObject.activeInHierarchy) {
@@ -619,9 +625,6 @@ namespace SydaTia.Game
                 m_WeaponItemBtns[i].InitWeaponData(i);
             }
 
-            TSingleton<EventSystem>.S.Register(EventID.OnCoinsAdd, UpdateGoldtext);
-            TSingleton<EventSystem>.S.Register(EventID.OnSkinLvlRefresh, OnSkinLvlRefresh);
-            TSingleton<EventSystem>.S.Register(EventID.AddWatchADCount, OnRedPoint);
             m_ScrollRect.onValueChanged.AddListener(UpdateScrollUI);
 
             m_BonusButton.onClick.AddListener(ADGetBouns);
@@ -689,15 +692,16 @@ namespace SydaTia.Game
             m_GoldAddText.text = "X " + vlaue;
         }
         /// <summary>
-        /// Starts the random bonus cycle. A bonus is offered every 45–75 s, and DoShowBonus reposts
-        /// itself, so the cycle continues for as long as the Timer keeps firing.
+        /// Starts the random bonus cycle, in place of one an earlier open started. A bonus is offered
+        /// every 45–75 s, and DoShowBonus reposts itself until the panel closes.
         /// </summary>
         protected override void OnOpen()
         {
             base.OnOpen();
             this.m_GoldText.text = PlayerInfoMgr.playerCoins.ToString();
             int time = RandomHelper.Range(45, 75);
-            TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, time, 1);
+            TMonoSingleton<Timer>.S.Cancel(m_BonusTimerID);
+            m_BonusTimerID = TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, time, 1);
             // The guide pointer is shown once, then marked so it does not appear again.
             if (DataClassHandler<GameData>.data.GetIsOnlockGuide() <= 0)
             {
@@ -763,12 +767,19 @@ namespace SydaTia.Game
             SetGoldSize(goldSize);
         }
         /// <summary>
-        /// The coin and skin listeners are removed here; the AddWatchADCount registration stays in place.
+        /// Paired with the removals in OnDisable, so a hidden panel gets its events again when shown.
         /// </summary>
+        void OnEnable()
+        {
+            TSingleton<EventSystem>.S.Register(EventID.OnCoinsAdd, UpdateGoldtext);
+            TSingleton<EventSystem>.S.Register(EventID.OnSkinLvlRefresh, OnSkinLvlRefresh);
+            TSingleton<EventSystem>.S.Register(EventID.AddWatchADCount, OnRedPoint);
+        }
         void OnDisable()
         {
             TSingleton<EventSystem>.S.UnRegister(EventID.OnCoinsAdd, UpdateGoldtext);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnSkinLvlRefresh, OnSkinLvlRefresh);
+            TSingleton<EventSystem>.S.UnRegister(EventID.AddWatchADCount, OnRedPoint);
         }
         /// <summary>
         /// The pop plays only from rest scale, so coin events arriving mid-animation do not
@@ -800,7 +811,12 @@ namespace SydaTia.Game
                 ShowBounsAnim();
             }
             int time = RandomHelper.Range(45, 75);
-            TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, time, 1);
+            m_BonusTimerID = TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, time, 1);
+        }
+        protected override void OnClose()
+        {
+            base.OnClose();
+            TMonoSingleton<Timer>.S.Cancel(m_BonusTimerID);
         }
 
         private void ShowBounsAnim()

@@ -66,12 +66,8 @@ namespace SydaTia.Game
             }
             m_TxtDouble.text = $"Claim x {m_RewardRate}";
 
-            // Only hides the button when no ad is ready; it is never re-enabled here, so it stays
-            // hidden on later opens.
-            if (!AdsMgr.S.GetAdInterface("Reward0").isAdReady)
-            {
-                m_BtnDouble.gameObject.SetActive(false);
-            }
+            // Shown only while an ad is ready, on every open.
+            m_BtnDouble.gameObject.SetActive(AdsMgr.S.GetAdInterface("Reward0").isAdReady);
 
             m_TxtReward.text = $"+{StringHelper.FormatBigMoney(m_RewardNum)} Coins";
         }

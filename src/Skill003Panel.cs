@@ -102,8 +102,7 @@ namespace SydaTia.Game
             //timer
             if ((Time.time - LastSaveTime) > 1f)
             {
-                // Zero is never written here, so the stored value stays at its last positive
-                // second after expiry.
+                // Zero is written once the time runs out, below.
                 if (CurSkill003DurTime > 0)
                 {
                     int duration = (int)CurSkill003DurTime;
@@ -119,6 +118,7 @@ namespace SydaTia.Game
                 if (CurSkill003DurTime <= 0)
                 {
                     CurSkill003DurTime = 0;
+                    PlayerInfoMgr.data.SaveSkill003DurTime(0);
                     m_Skill003TimesText.text = null;
                 }
                 else

@@ -35,6 +35,7 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.WeaponOnlocl, OnWeaponOnlock);
             TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.ShowWeaponId, OnShowWeaponId);
             TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.AddWatchADCount, OnAddWatchADCount);
+            m_UseBtn.onClick.RemoveListener(UseWeapon);
         }
         public void InitWeaponData(int id)
         {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Ixberex;
 using UnityEngine.UI;
@@ -16,7 +17,7 @@ namespace SydaTia.Game
         {
             // A positive table amount means a coin prize, and its value comes from WheelMgr, not
             // the table string; float.Parse throws on text that isn't a number.
-            if (float.Parse(tdWheel.amount) > 0)
+            if (float.Parse(tdWheel.amount, CultureInfo.InvariantCulture) > 0)
             {
                 m_TxtDes.text = StringHelper.FormatBigMoney(new BigInteger(TMonoSingleton<WheelMgr>.S.GetRewardAmountStr(tdWheel.id)));
             }

@@ -77,11 +77,15 @@ public class test : MonoBehaviour
         RaycastHit hitInfo;
         if (Physics.Raycast(ray, out hitInfo))
         {
+            // A collider without a Renderer has nothing to turn transparent.
+            Renderer renderer = hitInfo.transform.gameObject.GetComponent<Renderer>();
+            if (renderer == null)
+                return;
             if (!list.Contains(hitInfo.transform.gameObject))
                 list.Add(hitInfo.transform.gameObject);
             // .material gives this renderer its own material instance, so other objects sharing
             // the asset are not changed.
-            Material m = hitInfo.transform.gameObject.GetComponent<Renderer>().material;
+            Material m = renderer.material;
             // The blend properties and keywords set below belong to the Standard shader.
             m.shader = Shader.Find("Standard");
             Transparent(m);

@@ -443,6 +443,15 @@ namespace Tests
 			EngineLoop.Step(EngineLoop.frameTime);
 			Assert.Equal(3000, renderer.material.renderQueue);
 
+			// A collider without a Renderer in front is left out, and a miss still restores the rest.
+			GameObject bare = new GameObject("Bare");
+			bare.AddComponent<SphereCollider>();
+			bare.transform.position = cam.position + cam.forward * 0.5f;
+			Input.PressMouse(0, centre);
+			EngineLoop.Step(EngineLoop.frameTime);
+			Assert.DoesNotContain(bare, t.list);
+			Object.Destroy(bare);
+
 			Quaternion rotation = cam.localRotation;
 			cam.localRotation = Quaternion.Euler(-90, 0, 0);
 			try

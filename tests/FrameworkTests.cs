@@ -80,8 +80,10 @@ namespace Tests
 			TSingleton<EventSystem>.S.UnRegister(EventID.MoneyNotEnough, onRefused);
 			Assert.Equal(before, PlayerInfoMgr.playerCoins);
 			Assert.Equal(1, refused);
+			BigInteger total = TestGame.data.GetTotalCoins();
 			Assert.True(PlayerInfoMgr.AddCoins(-before));
 			Assert.Equal(new BigInteger(0), PlayerInfoMgr.playerCoins);
+			Assert.Equal(total, TestGame.data.GetTotalCoins());
 			PlayerInfoMgr.AddCoins(before);
 		}
 	}

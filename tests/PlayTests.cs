@@ -147,9 +147,53 @@ namespace Tests
 				Assert.NotEqual(start, mower.m_Transform.position);
 				Assert.Equal(coins + BaseCoin() * (cut * rate), PlayerInfoMgr.playerCoins);
 				Assert.Equal(StringHelper.FormatBigMoney(PlayerInfoMgr.playerCoins), TestGame.Field<Text>(Gaming, "m_GoldText").text);
+
+				// A hidden and shown again panel still follows the coins.
+				Gaming.gameObject.SetActive(false);
+				Gaming.gameObject.SetActive(true);
+				TestGame.Field<Text>(Gaming, "m_GoldText").text = "";
+				PlayerInfoMgr.AddCoins(1);
+				Assert.Equal(StringHelper.FormatBigMoney(PlayerInfoMgr.playerCoins), TestGame.Field<Text>(Gaming, "m_GoldText").text);
 			}
 			finally
 			{
+				shooter.IsUIStop = false;
+			}
+		}
+
+		[Fact]
+		public void MowerReachesGrassStrongerThanItsPower()
+		{
+			Resume();
+			GameData data = TestGame.data;
+			int floor = data.GroundLv;
+			int mission = data.MissionCount;
+			int power = data.fireAutomaticData.FireAutoLv;
+			Shooter shooter = GameCtrl.S.MainShooter;
+			shooter.IsUIStop = true;
+			try
+			{
+				// Floor 7's grass (strength 4), two layers deep: 8, more than the mower's power of 6.
+				data.GroundLv = 7;
+				data.MissionCount = 10;
+				data.fireAutomaticData.FireAutoLv = 1;
+				GameCtrl.S.CreatGrass(false);
+				// The mower reads its power and the grass once a second.
+				EngineLoop.Run(1.1f);
+				GameCtrl.S.CreatGrass(false);
+				int pieces = Grass.childCount;
+				GameCtrl.S.LawnMower.Init();
+				GameCtrl.S.LawnMower.Start();
+
+				// Slowly, but on past the piece it may stand on at the start.
+				Assert.True(TestGame.RunUntil(() => Grass.childCount <= pieces - 2, 10f), "the mower stopped short of the grass");
+			}
+			finally
+			{
+				data.GroundLv = floor;
+				data.MissionCount = mission;
+				data.fireAutomaticData.FireAutoLv = power;
+				GameCtrl.S.CreatGrass(false);
 				shooter.IsUIStop = false;
 			}
 		}
@@ -294,11 +338,18 @@ namespace Tests
 			int index = GameCtrl.S.BoxValueIndex;
 			BigInteger coins = PlayerInfoMgr.playerCoins;
 			BigInteger pay = BaseCoin() * 25 * 2 * TDBoxValueTable.GetData(index).multiple;
+			int mission = TestGame.data.GetCurMissionNum();
 
-			Claim(box, "m_DoubleClaimBtn");
+			// The plain claim, tapped while the coins of the double one fly, pays nothing more.
+			Assert.True(TestGame.RunUntil(() => TestGame.Field<GameObject>(box, "m_GoldReward").activeSelf, 3f));
+			TestGame.Click(box, "m_DoubleClaimBtn");
+			TestGame.Click(box, "m_ClaimBtn");
+			Assert.True(TestGame.RunUntil(() => TestGame.Panel<BoxShowPanel>(UIID.BoxShowPanel) == null, 5f));
 
 			Assert.Equal(coins + pay, PlayerInfoMgr.playerCoins);
 			Assert.Equal(0, GameCtrl.S.BoxValueIndex);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(mission + 1, TestGame.data.GetCurMissionNum());
 		}
 
 		[Fact]

@@ -60,6 +60,11 @@ namespace Tests
 				new PlayerInfoMgr();
 				Assert.Equal(250, TestGame.data.CurShooterCount);
 				Assert.Equal(1, TestGame.data.GetGroundLv());
+				// Saved and loaded before any change, the new save keeps the coins it shows.
+				string shown = PlayerInfoMgr.playerCoins.ToString();
+				DataClassHandler<GameData>.Save();
+				new PlayerInfoMgr();
+				Assert.Equal(shown, PlayerInfoMgr.playerCoins.ToString());
 
 				File.WriteAllText(path, saved);
 				new PlayerInfoMgr();

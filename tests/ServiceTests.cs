@@ -137,6 +137,9 @@ namespace Tests
 			GameObject go = new GameObject("DebugTools");
 			MyDebugTools tools = go.AddComponent<MyDebugTools>();
 			tools.isOpenMenu = true;
+			// The mower and the shooter pay no coins meanwhile.
+			bool playing = GameCtrl.S.IsCanUpdate;
+			GameCtrl.S.IsCanUpdate = false;
 			try
 			{
 				BigInteger coins = PlayerInfoMgr.playerCoins;
@@ -163,6 +166,7 @@ namespace Tests
 			}
 			finally
 			{
+				GameCtrl.S.IsCanUpdate = playing;
 				UnityEngine.Object.Destroy(go);
 				for (int i = 0; i < weaponLocks.Length; i++)
 				{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using ChartboostSDK;
 using Ixberex;
@@ -191,6 +192,23 @@ namespace Tests
 			CloseWheel(panel);
 		}
 
+		[Fact]
+		public void PrizeAmountIsReadFromTheTableWhateverTheDecimalSeparator()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				// Row 2 holds 1.5: 50 × 1.5 = 75 base coins.
+				Assert.Equal("1.5", TDWheelTable.GetData(2).amount);
+				Assert.Equal((GameCtrl.S.GetBaseCoin() * 75).ToString(), TMonoSingleton<WheelMgr>.S.GetRewardAmountStr(2));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
+		}
+
 		[Theory]
 		[InlineData("2000", 3)]
 		[InlineData("2001", 2)]
@@ -239,6 +257,11 @@ namespace Tests
 
 				RewardPanel panel = OpenPrize(0);
 				Assert.False(TestGame.Field<Button>(panel, "m_BtnDouble").gameObject.activeSelf);
+
+				// Opened again once an ad is ready, it offers the double claim.
+				SetRewardedAdCached(true);
+				Assert.Same(panel, OpenPrize(0));
+				Assert.True(TestGame.Field<Button>(panel, "m_BtnDouble").gameObject.activeSelf);
 				TestGame.Click(panel, "m_BtnClaim");
 				Assert.True(TestGame.RunUntil(() => TestGame.Panel<RewardPanel>(UIID.RewardPanel) == null, 1f));
 			}

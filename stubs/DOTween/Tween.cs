@@ -51,6 +51,16 @@ namespace DG.Tweening
             active = false;
         }
 
+        // Puts the target back at the value the tween started from, as at its first frame.
+        public void Rewind()
+        {
+            if (active && m_Apply != null)
+            {
+                m_Apply(0f);
+            }
+            m_Elapsed = 0f;
+        }
+
         internal void Update(float deltaTime)
         {
             UnityEngine.Object unityTarget = target as UnityEngine.Object;

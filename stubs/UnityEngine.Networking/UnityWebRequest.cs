@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private readonly string m_Url;
         private UnityWebRequestAsyncOperation m_Operation;
@@ -46,6 +46,12 @@ namespace UnityEngine.Networking
         public AsyncOperation Send()
         {
             return SendWebRequest();
+        }
+
+        // The download is dropped; the HttpClient and its response are released once fetched.
+        public void Dispose()
+        {
+            downloadHandler = null;
         }
 
         private async Task Fetch()
