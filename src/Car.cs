@@ -13,7 +13,7 @@ namespace SydaTia.Game
         private int Power = 6;
         public Transform m_Transform;
         public GameObject m_Model;
-        private float GrassJianGe = 0.36f;
+        private float GrassJianGe = GameCtrl.GRASS_SPACE;
         public float Cutcd;
         private float LastCutTime;
         private NewGamingPanel GamingPanel;
@@ -64,7 +64,7 @@ namespace SydaTia.Game
             CurGrassS = TMonoSingleton<GameCtrl>.S.CurGrassStrength;
             Power = TDManualStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).strength;
             CurGrassC = TDMissionTable.GetData(DataClassHandler<GameData>.data.GetCurMissionNum() + 1).pliesNumber;
-            GrassJianGe = 0.36f;
+            GrassJianGe = GameCtrl.GRASS_SPACE;
             // Power 6, strength 1, 2 layers gives 3, so 3 * 0.36 * 0.3 = 0.324 per second. The cap
             // of 30 limits this to 3.24. Power below strength × layers still gives a slow speed
             // (6 / 4 / 3 = 0.5).

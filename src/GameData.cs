@@ -113,7 +113,7 @@ namespace SydaTia.Game
 			WheelTapTimes = 0;
 			// New and reset games start with 250 shooters here; SetShooterCount is the only shown
 			// method that changes the value later.
-			CurShooterCount = 250;
+			CurShooterCount = Shooter.MAX_COUNT;
 
 			Skill003DurTime = 0;
 

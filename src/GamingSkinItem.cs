@@ -76,7 +76,7 @@ namespace SydaTia.Game
             int lvl = data == null ? 0 : data.lvl;
             txtLvl.text = string.Format("Lvl.{0}", lvl);
             // Profit grows 0.1 per level: level 0 shows x1.0, level 10 shows x2.0.
-            txtProfit.text = string.Format("x{0:0.0}", 1 + 0.1f * lvl);
+            txtProfit.text = string.Format("x{0:0.0}", Define.BASE_SKIN_MULTY + 0.1f * lvl);
             CheckButtonState();
         }
 
@@ -151,7 +151,7 @@ namespace SydaTia.Game
                 btnUnlock.gameObject.SetActive(!data.unlock);
 
                 // Level 10 is the cap: upgrade is disabled and the ad icon hidden from there on.
-                bool isMax = data.lvl >= 10;
+                bool isMax = data.lvl >= Define.SKIN_MAX_LVL;
                 btnUpgrade.interactable = !isMax;
                 objAdUp.SetActive(!isMax);
                 txtBtnUpgrade.gameObject.SetActive(isMax);

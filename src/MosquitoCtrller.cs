@@ -24,7 +24,7 @@ namespace SydaTia.Game
         };
 
         /// <summary>
-        /// The start point that Awake uses. Show resets to the same position with its own literal.
+        /// The start point that Awake and Show both use.
         /// </summary>
         private Vector3 _v3InitPos = new Vector3(5, 3, 0);
 
@@ -62,7 +62,7 @@ namespace SydaTia.Game
             _trsNormal.gameObject.SetActive(true);
             _trsDie.gameObject.SetActive(false);
 
-            transform.localPosition = new Vector3(5,3,0);
+            transform.localPosition = _v3InitPos;
             // Stops a running path or fall tween, so calling Show again restarts the entry from
             // the start point.
             transform.DOKill();

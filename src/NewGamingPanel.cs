@@ -573,7 +573,7 @@ namespace SydaTia.Game
                 if (isShowSuccess && isRewardSuccess)
                 {
                     DataClassHandler<GameData>.data.AddTotalWatchADCount();
-                    GameCtrl.S.MainShooter.LastCount = 250;
+                    GameCtrl.S.MainShooter.LastCount = Shooter.MAX_COUNT;
                     ShooterDur.fillAmount = 1;
                     m_ShooterText.text = "250/250";
                     m_BtnAddShooter.gameObject.SetActive(false);
@@ -584,8 +584,8 @@ namespace SydaTia.Game
         /// Refills ammo, saves it, and resumes the shooter that ShooterCountCheckUI paused.
         /// </summary>
         public void AddShooterCountFull() {
-            GameCtrl.S.MainShooter.LastCount = 250;
-            DataClassHandler<GameData>.data.SetShooterCount(250);
+            GameCtrl.S.MainShooter.LastCount = Shooter.MAX_COUNT;
+            DataClassHandler<GameData>.data.SetShooterCount(Shooter.MAX_COUNT);
             ShooterDur.fillAmount = 1;
             GameCtrl.S.MainShooter.IsUIStop = false;
             m_ShooterText.text = "250/250";
@@ -805,7 +805,7 @@ namespace SydaTia.Game
         {
             if (AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                m_BonusNum = GameCtrl.S.GetBaseCoin() * 100;
+                m_BonusNum = GameCtrl.S.GetBaseCoin() * Define.BONUS_COIN_RATE;
                 m_BonusGetLabel.text = StringHelper.FormatBigBonus(m_BonusNum);
                 m_BonusButton.gameObject.SetActive(true);
                 ShowBounsAnim();

@@ -36,11 +36,11 @@ namespace SydaTia.Game
             // capped at 180 seconds: 120s pays base×120, and an hour pays base×180.
             if (minutes < 3)
             {
-                m_RewardNum = TMonoSingleton<GameCtrl>.S.GetBaseCoin() * bonus_seconds * 1;
+                m_RewardNum = TMonoSingleton<GameCtrl>.S.GetBaseCoin() * bonus_seconds * Define.OFFINE_CONIN_RATE;
             }
             else
             {
-                m_RewardNum = TMonoSingleton<GameCtrl>.S.GetBaseCoin() * 1 * 3 * 60;
+                m_RewardNum = TMonoSingleton<GameCtrl>.S.GetBaseCoin() * Define.OFFINE_CONIN_RATE * 3 * 60;
             }
             m_RewardText.text = "+"+ StringHelper.FormatBigBonus(m_RewardNum);
             // The doubled text shows exactly twice the plain reward.

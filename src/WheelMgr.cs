@@ -135,7 +135,7 @@ namespace SydaTia.Game
         {
             // The amount string is parsed, multiplied by 50 and truncated to int before the coin
             // scaling. "1.5" gives 75, and then 75 * base coin.
-            BigInteger i = new BigInteger(((int)(50 * float.Parse(TDWheelTable.GetData(id).amount, CultureInfo.InvariantCulture))).ToString());
+            BigInteger i = new BigInteger(((int)(Define.WHEEL_COIN_RATE * float.Parse(TDWheelTable.GetData(id).amount, CultureInfo.InvariantCulture))).ToString());
             return  (i * GameCtrl.S.GetBaseCoin()).ToString();
         }
 

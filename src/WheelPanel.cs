@@ -165,7 +165,7 @@ namespace SydaTia.Game
                 TMonoSingleton<WheelMgr>.S.StartTimeCountDown(7200);
             }
 
-            DataAnalysisMgr.S.CustomEvent("ClickWheelStart");
+            DataAnalysisMgr.S.CustomEvent(Define.CLICK_WHEEL_START);
             TSingleton<EventSystem>.S.Send(EventID.OnWheelPlay);
 
             // Refreshes the label and button after the chance or cooldown changes.
