@@ -283,7 +283,6 @@ namespace SydaTia.Game
                 LastPos = m_Transform.position;
                 LastRotation = m_Transform.forward;
 
-                Vector3 forward = NextPos - m_Transform.position;
                 LastRotation = NextDir[Index];
                 Index++;
                 IndexALL++;

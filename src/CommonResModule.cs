@@ -6,10 +6,6 @@ namespace SydaTia.Game
     public class CommonResModule : AbstractModule
     {
         private string[] Shders = { "ColorBlend", "WaterWave"};
-        public CommonResModule() : base()
-        {
-
-        }
         protected override void OnComAwake()
         {
             // The sounds must be queued before LoadSync runs, or the synchronous load will not

@@ -19,7 +19,7 @@ namespace SydaTia.Game
         /// </summary>
         public void ShowGuideByButton(RectTransform m_RealButton , int first = 9999)
         {
-            TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.MyGuidePanel, null, m_RealButton.rectTransform(),first);
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.MyGuidePanel, null, m_RealButton,first);
             if (m_RealButton.GetComponent<Button>())
             {
                 m_Button = m_RealButton.GetComponent<Button>();

@@ -29,12 +29,12 @@ namespace SydaTia.Game
 
 			if (ButtonClick("添加大量金钱"))
 			{
-				PlayerInfoMgr.AddCoins((BigInteger)100000000);
+				PlayerInfoMgr.AddCoins(100000000);
 			}
 
 			if (ButtonClick("添加大量经验"))
 			{
-				PlayerInfoMgr.AddExp((BigInteger)100000);
+				PlayerInfoMgr.AddExp(100000);
 			}
 
 			if (ButtonClick("解锁所有武器"))

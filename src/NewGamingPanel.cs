@@ -202,8 +202,7 @@ namespace SydaTia.Game
                 LastSaveTime = Time.time;
                 // Saved at once, so the grant survives a restart even before the next periodic
                 // save.
-                int m_SaveTime = (int)CurSkill003DurTime;
-                DataClassHandler<GameData>.data.SaveSkill003DurTime(m_SaveTime);
+                DataClassHandler<GameData>.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                 GameCtrl.S.Skill003(CurSkill003DurTime, false);
                 DataClassHandler<GameData>.data.AddSkill003TapTimes();
                 // The free-offer button is hidden after its single free use, and the video-badge
@@ -228,8 +227,7 @@ namespace SydaTia.Game
                         CurSkill003DurTime += AddEveryDurTime;
                         CurSkill003DurTime = Math.Min(CurSkill003DurTime, MaxSkill002DurTime);
                         LastSaveTime = Time.time;
-                        int m_SaveTime = (int)CurSkill003DurTime;
-                        DataClassHandler<GameData>.data.SaveSkill003DurTime(m_SaveTime);
+                        DataClassHandler<GameData>.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                         GameCtrl.S.Skill003(CurSkill003DurTime, false);
                         // Unlike the free path, the ad path sets the fill right away instead of
                         // waiting for the next frame.
@@ -349,8 +347,7 @@ namespace SydaTia.Game
             // window.
             if (Time.time - LastSaveTime > 1.0f && CurSkill003DurTime > 0 && !Skill003UIPanel)
             {
-                int m_SaveTime = (int)CurSkill003DurTime;
-                DataClassHandler<GameData>.data.SaveSkill003DurTime(m_SaveTime);
+                DataClassHandler<GameData>.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                 LastSaveTime = Time.time;
             }
             if (CurSkill003DurTime > 0)
@@ -492,10 +489,9 @@ namespace SydaTia.Game
                 // For example, an unlockCost of "1000" gives 1000 * 12 / 10 = 1200. Integer
                 // division truncates, so "5" gives 6.
                 BigInteger needCoin = new BigInteger(CuryCoinStr) * new BigInteger(12L) / new BigInteger(10L);
-                BigInteger nextMapCoin = needCoin;
                 // The pulse starts only on strictly more than the threshold, while the grey test
                 // uses strictly less. At exactly the threshold, the button is white with no pulse.
-                if (PlayerInfoMgr.playerCoins.CompareTo(nextMapCoin) > 0)
+                if (PlayerInfoMgr.playerCoins.CompareTo(needCoin) > 0)
                 {
                     // This return skips updating CoinCheck, so the check repeats every frame while
                     // the hint is pulsing and coins stay high.

@@ -110,7 +110,7 @@ namespace SydaTia.Game
 
         public static void AddMissionNumber()
         {
-            var num = m_Data.AddMissionNum();
+            m_Data.AddMissionNum();
         }
 
         #endregion

@@ -12,10 +12,6 @@ namespace SydaTia.Game
         /// 该辅助工具类，用于动态拼合字符串
         /// </summary>
         private RegexHelper m_RegexHelper = new RegexHelper();
-        public PoltProcessModule() : base()
-        {
-
-        }
         /// <summary>
         /// 用于对剧情中的特殊字符串进行处理
         /// </summary>

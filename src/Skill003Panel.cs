@@ -80,8 +80,7 @@ namespace SydaTia.Game
                         // Resets the save interval, because the new value is written straight
                         // away.
                         LastSaveTime = Time.time;
-                        int duration = (int)CurSkill003DurTime;
-                        PlayerInfoMgr.data.SaveSkill003DurTime(duration);
+                        PlayerInfoMgr.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                         m_Skill003Fill.fillAmount = CurSkill003DurTime / MaxSkill003DurTime;
 
                         // The full remaining time is passed on, not just the 180 seconds added.
@@ -105,8 +104,7 @@ namespace SydaTia.Game
                 // Zero is written once the time runs out, below.
                 if (CurSkill003DurTime > 0)
                 {
-                    int duration = (int)CurSkill003DurTime;
-                    PlayerInfoMgr.data.SaveSkill003DurTime(duration);
+                    PlayerInfoMgr.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                     LastSaveTime = Time.time;
                 }
             }

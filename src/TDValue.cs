@@ -15,9 +15,9 @@ namespace SydaTia.Game
 
         private string m_Dsc;
 
-        private EInt m_Level = (EInt)0;
+        private EInt m_Level = 0;
 
-        private EInt m_Ground = (EInt)0;
+        private EInt m_Ground = 0;
 
         public void Reset()
         {
@@ -27,7 +27,7 @@ namespace SydaTia.Game
         {
             get
             {
-                return (int)m_Level;
+                return m_Level;
             }
         }
 
@@ -43,7 +43,7 @@ namespace SydaTia.Game
         {
             get
             {
-                return (int)m_Ground;
+                return m_Ground;
             }
         }
 
@@ -80,7 +80,7 @@ namespace SydaTia.Game
                 {
                     case 0:
                         {
-                            m_Level = (EInt)dataR.ReadInt();
+                            m_Level = dataR.ReadInt();
                         }
                         break;
                     case 1:
@@ -90,7 +90,7 @@ namespace SydaTia.Game
                         break;
                     case 2:
                         {
-                            m_Ground = (EInt)dataR.ReadInt();
+                            m_Ground = dataR.ReadInt();
                         }
                         break;
                     case 3:

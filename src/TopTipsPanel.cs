@@ -7,10 +7,6 @@ namespace SydaTia.Game
 {
     public class TopTipsPanel : AbstractPanel
     {
-        public TopTipsPanel() : base()
-        {
-        }
-
         protected override void OnUIInit()
         {
             base.OnUIInit();

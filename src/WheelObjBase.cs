@@ -25,7 +25,7 @@ namespace SydaTia.Game
             {
                 m_TxtDes.text = tdWheel.titleIcon;
             }
-            m_ImgIcon.sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.MainLoader , "WheelSpritesData", tdWheel.desIcon);
+            m_ImgIcon.sprite = TMonoSingleton<GameplayMgr>.S.MainLoader.FindSprite("WheelSpritesData", tdWheel.desIcon);
         }
     }
 }

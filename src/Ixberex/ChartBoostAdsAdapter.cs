@@ -37,14 +37,12 @@ namespace Ixberex
 
         public override AdHandler CreateInterstitialHandler()
         {
-            AdHandler handler = new ChartBoostInterstitialHandler();
-            return handler;
+            return new ChartBoostInterstitialHandler();
         }
 
         public override AdHandler CreateRewardVideoHandler()
         {
-            AdHandler handler = new ChartBoostRewardVideoHandler();
-            return handler;
+            return new ChartBoostRewardVideoHandler();
         }
     }
     [Serializable]
