@@ -76,7 +76,7 @@ namespace SydaTia.Game
         private float LastSaveTime;
         private float LastShowShooterPanleTime;
         private float AddEveryDurTime = 180;
-        private float MaxSkill002DurTime = 1800;
+        private float MaxSkill003DurTime = 1800;
         private float CurSkill003DurTime = 0;
 
         [SerializeField]
@@ -186,7 +186,7 @@ namespace SydaTia.Game
         }
         /// <summary>
         /// Skill003 adds AddEveryDurTime (180 s) to the remaining time, capped at
-        /// MaxSkill002DurTime (1800 s). For example, 1700 s plus 180 gives 1800, not 1880. The
+        /// MaxSkill003DurTime (1800 s). For example, 1700 s plus 180 gives 1800, not 1880. The
         /// first tap ever is free; every later tap needs a rewarded ad.
         /// </summary>
         private void OnSkill003ADClick()
@@ -198,7 +198,7 @@ namespace SydaTia.Game
                 // Accumulates on top of any time still running rather than restarting it, so the
                 // cap is what limits stacking.
                 CurSkill003DurTime += AddEveryDurTime;
-                CurSkill003DurTime = Math.Min(CurSkill003DurTime, MaxSkill002DurTime);
+                CurSkill003DurTime = Math.Min(CurSkill003DurTime, MaxSkill003DurTime);
                 LastSaveTime = Time.time;
                 // Saved at once, so the grant survives a restart even before the next periodic
                 // save.
@@ -225,13 +225,13 @@ namespace SydaTia.Game
                         DataClassHandler<GameData>.data.AddTotalWatchADCount();
                         Skill002TimesShow.gameObject.SetActive(true);
                         CurSkill003DurTime += AddEveryDurTime;
-                        CurSkill003DurTime = Math.Min(CurSkill003DurTime, MaxSkill002DurTime);
+                        CurSkill003DurTime = Math.Min(CurSkill003DurTime, MaxSkill003DurTime);
                         LastSaveTime = Time.time;
                         DataClassHandler<GameData>.data.SaveSkill003DurTime((int)CurSkill003DurTime);
                         GameCtrl.S.Skill003(CurSkill003DurTime, false);
                         // Unlike the free path, the ad path sets the fill right away instead of
                         // waiting for the next frame.
-                        Skill003Dur.fillAmount = CurSkill003DurTime / MaxSkill002DurTime;
+                        Skill003Dur.fillAmount = CurSkill003DurTime / MaxSkill003DurTime;
                     }
                 }).SetRewardID("Reward0").SetPlacementID("SkillReward").Show("SkillReward:" + TDSkillTable.GetData(2).skillName);
             }
@@ -358,7 +358,7 @@ namespace SydaTia.Game
                 if (Skill003A.gameObject.activeInHierarchy) {
                     Skill003A.gameObject.SetActive(false);
                 }
-                Skill003Dur.fillAmount = CurSkill003DurTime / MaxSkill002DurTime;
+                Skill003Dur.fillAmount = CurSkill003DurTime / MaxSkill003DurTime;
                 // The fill is computed before the decrement, so the bar lags the timer by one
                 // frame.
                 CurSkill003DurTime -= Time.deltaTime;
@@ -485,10 +485,10 @@ namespace SydaTia.Game
                     return;
                 }
 
-                string CuryCoinStr = TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv() + 1).unlockCost;
+                string unlockCostStr = TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv() + 1).unlockCost;
                 // For example, an unlockCost of "1000" gives 1000 * 12 / 10 = 1200. Integer
                 // division truncates, so "5" gives 6.
-                BigInteger needCoin = new BigInteger(CuryCoinStr) * new BigInteger(12L) / new BigInteger(10L);
+                BigInteger needCoin = new BigInteger(unlockCostStr) * new BigInteger(12L) / new BigInteger(10L);
                 // The pulse starts only on strictly more than the threshold, while the grey test
                 // uses strictly less. At exactly the threshold, the button is white with no pulse.
                 if (PlayerInfoMgr.playerCoins.CompareTo(needCoin) > 0)

@@ -32,10 +32,10 @@ namespace SydaTia.Game
         private void Back()
         {
             // The gaming panel may not be open, so every use of it is null-checked.
-            NewGamingPanel skill_001 = TMonoSingleton<UIMgr>.S.FindPanel<SydaTia.Game.UIID>(SydaTia.Game.UIID.GamingPanel) as NewGamingPanel;
-            if (skill_001 != null)
+            NewGamingPanel gamingPanel = TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel) as NewGamingPanel;
+            if (gamingPanel != null)
             {
-                skill_001.CheckLastShowShooterPanleTime();
+                gamingPanel.CheckLastShowShooterPanleTime();
             }
             this.CloseSelfPanel();
         }
@@ -65,13 +65,13 @@ namespace SydaTia.Game
 
                         PlayerInfoMgr.data.AddTotalWatchADCount();
 
-                        NewGamingPanel skill_001 = TMonoSingleton<UIMgr>.S.FindPanel<SydaTia.Game.UIID>(SydaTia.Game.UIID.GamingPanel) as NewGamingPanel;
+                        NewGamingPanel gamingPanel = TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel) as NewGamingPanel;
 
-                        if (skill_001 != null)
+                        if (gamingPanel != null)
                         {
-                            skill_001.AddShooterCountFull();
+                            gamingPanel.AddShooterCountFull();
 
-                            skill_001.CheckLastShowShooterPanleTime();
+                            gamingPanel.CheckLastShowShooterPanleTime();
                         }
 
                         // Closing only on success lets the player retry after a failed or skipped

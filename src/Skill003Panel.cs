@@ -49,9 +49,9 @@ namespace SydaTia.Game
 
         private void Back()
         {
-            NewGamingPanel skill_001 = TMonoSingleton<UIMgr>.S.FindPanel<SydaTia.Game.UIID>(SydaTia.Game.UIID.GamingPanel) as NewGamingPanel;
+            NewGamingPanel gamingPanel = TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel) as NewGamingPanel;
             // No null check: this assumes the gaming panel is open whenever this panel is.
-            skill_001.CheckSkill003DurTime();
+            gamingPanel.CheckSkill003DurTime();
             this.CloseSelfPanel();
         }
 

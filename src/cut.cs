@@ -127,16 +127,15 @@ namespace SydaTia.Game
                         EffectCoinLimit = 5;
                         GameObject Effect = TMonoSingleton<GameCtrl>.S.GetCoinShowEffect();
                         Effect.SetActive(true);
-                        Vector3 To = colliderArr[i].transform.position + Vector3.up * 0.5f;
-                        Effect.transform.position = To;
-                        Vector3 From = To;
+                        Vector3 From = colliderArr[i].transform.position + Vector3.up * 0.5f;
+                        Effect.transform.position = From;
                         Effect.transform.SetParent(null);
 
                         // Fixed world point the coin effect travels to.
-                        Vector3 Tarr = new Vector3(-0.38f, 5.82f, -7.55f);
+                        Vector3 To = new Vector3(-0.38f, 5.82f, -7.55f);
                         ProcessFunction pf = new ProcessFunction(0, 0, 1f, 1f, (a) =>
                         {
-                            Effect.transform.position = Vector3.Lerp(From, Tarr, a);
+                            Effect.transform.position = Vector3.Lerp(From, To, a);
                         }, () =>
                         {
                             Effect.transform.SetParent(TMonoSingleton<GameCtrl>.S.CoinShowEffectRoot.transform);
